@@ -2,6 +2,7 @@ using System.Linq;
 
 namespace Symenex.UsageTracking
 {
+    using CommonServiceLocator;
     using Symenex.Helpers;
     using Symenex.IQ.Build.UsageTracking;
 

@@ -10,10 +10,13 @@ namespace Symenex.UsageTracking.Logging
     #region Using Directives
 
 using System;
+    using System.Collections.Generic;
     using System.Configuration;
     using System.Diagnostics;
     using System.Diagnostics.CodeAnalysis;
     using System.IO;
+
+    using Unity;
 
     #endregion
 
@@ -101,6 +104,11 @@ using System;
         }
 
         #endregion
+
+        public override TraceListener BuildTraceListener(IDictionary<string, ILogFormatter> formatters, IUnityContainer container)
+        {
+            return new EncryptedLimitedSizeFlatFileTraceListener(FileName, formatters[Formatter], MaxSizeKB, TrimLogRatio, container.Resolve<IFileSystem>());
+        }
     }
 
     [ConfigurationElementType(typeof(EncryptedLimitedSizeFlatFileTraceListener))]

@@ -1,0 +1,7 @@
+namespace Symenex.Helpers.Events.Arguments
+{
+    public class DocumentBeforeCloseArgs
+    {
+        public string DocumentFullPath { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Symenex.Helpers.Events
+{
+    public interface IHandle<T>
+    {
+        void Handle(T args);
+    }
+}

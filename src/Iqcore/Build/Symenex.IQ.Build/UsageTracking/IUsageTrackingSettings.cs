@@ -1,0 +1,7 @@
+namespace Symenex.IQ.Build.UsageTracking
+{
+    public interface IUsageTrackingSettings
+    {
+        bool IsUsageTrackingEnabled();
+    }
+}
