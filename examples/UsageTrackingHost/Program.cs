@@ -7,6 +7,7 @@ namespace UsageTrackingHost
     using System.IO;
 
     using Microsoft.Practices.EnterpriseLibrary.Logging;
+    using Microsoft.Practices.EnterpriseLibrary.Logging.Configuration;
     using Symenex.Helpers.Events;
     using Symenex.Helpers.Events.Arguments;
     using Symenex.UsageTracking;
@@ -19,13 +20,12 @@ namespace UsageTrackingHost
     // usage-tracking handlers, then prints the user's log file decrypted.
     public static class Program
     {
-        private const string LogFileName = "%HOME%/symenex-usage.log";
-
         public static void Main()
         {
             var container = new UnityContainer();
             container.AddNewExtension<UsageTrackingRegistration>();
-            Logger.Configure(ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), container);
+            var configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            Logger.Configure(configuration, container);
 
             string line;
             while ((line = Console.ReadLine()) != null)
@@ -48,12 +48,16 @@ namespace UsageTrackingHost
                 }
             }
 
-            var pattern = new UserIdFilePattern(container.Resolve<IFileSystem>(), Environment.ExpandEnvironmentVariables(LogFileName));
             var encryption = new OneLineEncryption();
-            Console.WriteLine("Entries of " + pattern.FilePath + ":");
-            foreach (var entry in File.ReadAllText(pattern.FilePath).Split(new[] { LogProperties.EntrySeparator }, StringSplitOptions.RemoveEmptyEntries))
+            var settings = (LoggingSettings)configuration.GetSection("loggingConfiguration");
+            foreach (EncryptedLimitedSizeFlatFileTraceListenerData listenerData in settings.TraceListeners)
             {
-                Console.WriteLine(encryption.Decrypt(entry));
+                var pattern = new UserIdFilePattern(container.Resolve<IFileSystem>(), Environment.ExpandEnvironmentVariables(listenerData.FileName));
+                Console.WriteLine("Entries of " + pattern.FilePath + ":");
+                foreach (var entry in File.ReadAllText(pattern.FilePath).Split(new[] { LogProperties.EntrySeparator }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    Console.WriteLine(encryption.Decrypt(entry));
+                }
             }
         }
 
