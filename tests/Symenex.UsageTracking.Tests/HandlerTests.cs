@@ -16,6 +16,7 @@ namespace Symenex.UsageTracking.Tests
     public class HandlerTests
     {
         private const string Document = "/docs/report.pdf";
+        private const string OtherDocument = "/docs/notes.pdf";
         private const string DocumentId = "DocumentId=57e95539deefc6b65a94167a3f343870ac5b9208";
 
         private static readonly DocumentScanRequestedArgs Scan = new DocumentScanRequestedArgs { DocumentFullPath = Document, UserName = "alice" };
@@ -47,6 +48,7 @@ namespace Symenex.UsageTracking.Tests
                 log.Publish(Click("F1", "Highlight"));
                 log.Publish(Click("F1", "Highlight"));
                 log.Publish(Click("F2", "Export"));
+                log.Publish(Click("F1", "Highlight", OtherDocument));
                 Assert.Empty(log.ReadEntries("Count of uses"));
 
                 log.Publish(Close);
@@ -56,6 +58,10 @@ namespace Symenex.UsageTracking.Tests
                 Assert.Equal(2, entries.Length);
                 Assert.Contains(entries, entry => entry.Contains(DocumentId + " Action=Count of uses UserName=alice FeatureCaption=Highlight CountOfUses=2 UserId="));
                 Assert.Contains(entries, entry => entry.Contains(DocumentId + " Action=Count of uses UserName=alice FeatureCaption=Export CountOfUses=1 UserId="));
+
+                log.Publish(Click("F1", "Highlight", OtherDocument));
+                log.Publish(new DocumentBeforeCloseArgs { DocumentFullPath = OtherDocument });
+                Assert.Contains("FeatureCaption=Highlight CountOfUses=2 UserId=", log.ReadEntries("Count of uses")[2]);
             }
         }
 
@@ -87,9 +93,9 @@ namespace Symenex.UsageTracking.Tests
             }
         }
 
-        private static FeatureClickCounterArgs Click(string featureId, string featureCaption)
+        private static FeatureClickCounterArgs Click(string featureId, string featureCaption, string document = Document)
         {
-            return new FeatureClickCounterArgs { DocumentFullPath = Document, FeatureId = featureId, FeatureCaption = featureCaption, UserName = "alice" };
+            return new FeatureClickCounterArgs { DocumentFullPath = document, FeatureId = featureId, FeatureCaption = featureCaption, UserName = "alice" };
         }
 
         // The program's service locator, handing out usage-tracking settings.

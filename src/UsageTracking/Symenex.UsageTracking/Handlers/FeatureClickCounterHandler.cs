@@ -57,17 +57,26 @@ using System.Collections.Generic;
             {
                 foreach (var item in _counts)
                 {
-                    var documentHash = HandlerHelper.GetDocumentHash(item.Value.DocumentFullPath);
-                    Track(ActionNameForTracking, documentHash, item.Value);
+                    if (item.Value.DocumentFullPath == args.DocumentFullPath)
+                    {
+                        var documentHash = HandlerHelper.GetDocumentHash(item.Value.DocumentFullPath);
+                        Track(ActionNameForTracking, documentHash, item.Value);
+                    }
                 }                
             }
 
-            Clear();
+            Clear(args.DocumentFullPath);
         }
 
-        private void Clear()
+        private void Clear(string documentFullPath)
         {
-            _counts.Clear();
+            foreach (var featureClickCount in new List<FeatureClickCount>(_counts.Values))
+            {
+                if (featureClickCount.DocumentFullPath == documentFullPath)
+                {
+                    _counts.Remove(featureClickCount.Key);
+                }
+            }
         }
 
         private void Track(string action, string documentHash, FeatureClickCount featureClickCount)
