@@ -24,7 +24,7 @@ using System.Collections.Generic;
 
             if (featureClickCount != null)
             {
-                InscreaseClickCount(featureClickCount);
+                IncreaseClickCount(featureClickCount);
                 return;
             }
 
@@ -38,7 +38,7 @@ using System.Collections.Generic;
             return featureClickCount;
         }
 
-        private void InscreaseClickCount(FeatureClickCount featureClickCount)
+        private void IncreaseClickCount(FeatureClickCount featureClickCount)
         {
             featureClickCount.Count++;
         }
