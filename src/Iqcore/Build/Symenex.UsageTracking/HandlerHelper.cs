@@ -18,13 +18,11 @@ namespace Symenex.UsageTracking
     {
         public static string GetDocumentHash(string documentPath)
         {
-            var encoding = Encoding.UTF8;
-            var buffer = encoding.GetBytes(documentPath);
-            var SHA1CryptoServiceProvider = new SHA1CryptoServiceProvider();
-            var hash = SHA1CryptoServiceProvider.ComputeHash(buffer);
-            var documentNameBuilder = hash.Aggregate(new StringBuilder(), (sb, bt) => sb.Append(bt.ToString("x2")));
+            var buffer = Encoding.UTF8.GetBytes(documentPath);
+            var hash = new SHA1CryptoServiceProvider().ComputeHash(buffer);
+            var documentHashBuilder = hash.Aggregate(new StringBuilder(), (sb, bt) => sb.Append(bt.ToString("x2")));
 
-            return documentNameBuilder.ToString();
+            return documentHashBuilder.ToString();
         }
 
         public static bool IsUsageTrackingEnabled()
