@@ -111,7 +111,7 @@ using System;
         }
     }
 
-    [ConfigurationElementType(typeof(EncryptedLimitedSizeFlatFileTraceListener))]
+    [ConfigurationElementType(typeof(EncryptedLimitedSizeFlatFileTraceListenerData))]
     public class EncryptedLimitedSizeFlatFileTraceListener : CustomTraceListener
     {
         private readonly OneLineEncryption _encryption;
